@@ -134,7 +134,7 @@ public class MainMenuScript : MonoBehaviour {
 	public void HideModeScreen(){
 		isMainMenuEnable =true;
 		animateDialog (ModeSelect, new Vector3 (-8, 0, 0));
-		iTween.MoveTo(transparentBg,iTween.Hash("x",-10f,"easeType",iTween.EaseType.easeOutBounce,"time",0.9f,"onComplete","showModeSelectDialog","onCompleteTarget",gameObject));
+		iTween.MoveTo(transparentBg,iTween.Hash("x",-10f,"easeType",iTween.EaseType.easeOutBounce,"time",0.9f,"onComplete",string.Empty,"onCompleteTarget",gameObject));
 	}
 
 	//Exit Dialog

@@ -15,7 +15,7 @@ public class ManCollider : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if ((gameObject.collider.bounds.Intersects (body.collider.bounds)) && !isDead) {
+		if (!isDead && (gameObject.collider.bounds.Intersects (body.collider.bounds))) {
 			Debug.Log ("Man collides with bus");
 			gameObject.GetComponent<Animation> ().Stop();
 			isDead = true;
