@@ -5,14 +5,15 @@ using Xunit;
 public class CityTests : Play {
 	[Fact]
 	public void ControlsShowOnlyWhileGameStarted () {
-		City ();
+		City (RuntimePlatform.WindowsEditor, false);
 		Assert.True (Get ("Truck").GetComponent<AudioSource> ().isPlaying);
 		Assert.True (Get ("Truck").GetComponent<AudioSource> ().loop);
-		Do ("send isGameStarted false", "down 500 100", "wait 0.1");
+		Do ("down 600 100", "wait 0.1");
+		Assert.Equal (0, Wheel (2).motorTorque);
+		Do ("send isGameStarted false");
 		foreach (var n in new[] { "Gas", "Break", "Gearlevel", "Gear_Base" })
 			Assert.False (Get (n).activeSelf, n);
-		Assert.Equal (0, Wheel (0).brakeTorque);
-		Do ("send isGameStarted true", "up 500 100", "down 600 100", "wait 0.1");
+		Do ("send isGameStarted true", "wait 0.1");
 		Assert.True (Get ("Gas").activeSelf);
 		Assert.Equal (39, Wheel (2).motorTorque);
 	}

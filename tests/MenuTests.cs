@@ -111,6 +111,8 @@ public class MenuTests : Play {
 		Assert.Contains ("AdsHandler.LogEventGoogleAnalytic HelpButtonUp", Take ());
 		Do ("send HideHelpScreen");
 		Assert.False (Get ("HelpScreen").activeSelf);
+		Do ("send RaceBtnUp", "wait 1");
+		Assert.Equal (0, At ("Transparent").x, 2);
 	}
 
 	[Fact]

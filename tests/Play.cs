@@ -27,11 +27,13 @@ public abstract class Play {
 		Do ("wait 0.03");
 	}
 
-	// The city, level 1, with the game started.
-	protected void City (RuntimePlatform platform = RuntimePlatform.WindowsEditor) {
+	// The city, level 1, with the game started unless asked otherwise.
+	protected void City (RuntimePlatform platform = RuntimePlatform.WindowsEditor, bool start = true) {
 		Launch (platform);
 		Application.LoadLevel (1);
-		Do ("wait 0.03", "wait 0.03", "send isGameStarted true");
+		Do ("wait 0.03", "wait 0.03");
+		if (start)
+			Do ("send isGameStarted true");
 	}
 
 	protected static void Do (params string[] lines) {
