@@ -59,9 +59,10 @@ namespace UnityEngine {
 			c.gameObject = this;
 			c.name = name;
 			comps.Add (c);
-			if (c is MonoBehaviour) {
-				((MonoBehaviour)c).Call ("Awake");
-				((MonoBehaviour)c).Call ("OnEnable");
+			var b = c as MonoBehaviour;
+			if (b != null) {
+				b.Call ("Awake");
+				b.Call ("OnEnable");
 			}
 			return c;
 		}
@@ -96,9 +97,7 @@ namespace UnityEngine {
 		public Collider collider { get { return gameObject.collider; } }
 		public Animation animation { get { return gameObject.animation; } }
 
-		internal bool alive {
-			get { return gameObject.activeSelf && gameObject.comps.Contains (this) && Engine.objects.Contains (gameObject); }
-		}
+		internal bool alive { get { return gameObject.activeSelf && gameObject.comps.Contains (this); } }
 
 		public Component GetComponent (string type) {
 			return gameObject.GetComponent (type);
