@@ -189,6 +189,10 @@ public class CarController : MonoBehaviour {
 					}
 					
 				}
+				if (Input.GetMouseButtonUp (0)) {
+					apply_brakes = false;
+					apply_gas = false;
+				}
 
 				if (touchDown) {
 					if (carIdle_audio.pitch <= 1.4f) {
