@@ -49,7 +49,7 @@ public class CarController : MonoBehaviour {
 	private bool reachedMaxRotation;
 	private bool isMouseUp = false;
 
-	private int platform;
+	private RuntimePlatform platform;
 	private RaycastHit hitt;
 	public int i;
 	public GameObject lights;
@@ -77,7 +77,7 @@ public class CarController : MonoBehaviour {
 		isForwardGear = true;
 		apply_gas = false ;
 		apply_brakes = false;
-		platform = (int)Application.platform ;
+		platform = Application.platform ;
 		carscript = (CarController)transform.GetComponent ("CarController");
 		flag = false;
 		isGameStart = false;
@@ -140,7 +140,7 @@ public class CarController : MonoBehaviour {
 
 			//if game is started and no touch input from user, all power should o to zero
 			if (nFingers == 0) {
-				if (platform == 11 || platform == 8) {
+				if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer) {
 					power = 0.0f;
 					brake = 0.0f;
 					apply_brakes = false;
@@ -150,7 +150,7 @@ public class CarController : MonoBehaviour {
 
 			touchDown = false;
 			
-			if (platform == 0 || platform == 7) {
+			if (platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor) {
 				ray = hcamera.ScreenPointToRay(Input.mousePosition);
 				if (Physics.Raycast(ray, out hit)) {
 					if (Input.GetMouseButton(0)) {
