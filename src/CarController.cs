@@ -111,12 +111,12 @@ public class CarController : MonoBehaviour {
 		carIdle_audio.PlayDelayed (2f);
 	}
 			
-	public void isGameStarted(bool str){
-		isGameStart = str;
-		gas.SetActive(str);
-		breakpad.SetActive(str);
-		gear.SetActive(str);
-		gear_base.SetActive(str);
+	public void isGameStarted(bool val){
+		isGameStart = val;
+		gas.SetActive(val);
+		breakpad.SetActive(val);
+		gear.SetActive(val);
+		gear_base.SetActive(val);
 	}
 
 	void Update() {
