@@ -7,7 +7,7 @@ public class LevelPins : MonoBehaviour {
 	private GameObject mallPin;
 	private GameObject parkPin;
 	private GameObject policeStationPin;
-	private bool isFirtTime;
+	private bool isFirstTime;
 	// Use this for initialization
 	void Start () {
 
@@ -15,15 +15,15 @@ public class LevelPins : MonoBehaviour {
 		mallPin = GameObject.Find ("MallPin");
 		parkPin = GameObject.Find ("ParkPin");
 		policeStationPin = GameObject.Find ("PoliceStationPin");
-		isFirtTime=true;
+		isFirstTime=true;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
-		if (GameManager.Instance.currentLevel == 1 && isFirtTime) {
+		if (GameManager.Instance.currentLevel == 1 && isFirstTime) {
 			GameManager.Instance.ZoomInOutModifier(bankPin,0.5f,40,1,40);
-			isFirtTime = false;
+			isFirstTime = false;
 		}
 	}
 }
